@@ -267,7 +267,7 @@ public class DiffCollection : ISubject
   * index and is reversed before it is passed on.
   */
   public void NotifyRemoveCategory(List<int> elemIndexes) {
-    if (elemIndexes.Count <= 1)
+    if (elemIndexes.Count == 0)
     {
       MessageBox.Show("Warning, the removed differentiation category had no elements.");
       return;

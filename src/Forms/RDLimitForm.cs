@@ -1,0 +1,6 @@
+using System.Windows.Forms;
+
+namespace AGRIGRID.Forms {
+  public class RDLimitForm : BaseGridForm {
+  }
+}
