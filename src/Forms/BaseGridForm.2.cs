@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 
@@ -185,6 +186,35 @@ namespace AGRIGRID.Forms
         {
             // decimal.Round rounds midpoints to even, so 2.345 gives 2.34 and 2.355 gives 2.36.
             return decimal.Round(val, 2);
+        }
+
+        /// <summary>
+        /// The leaves of the calculation's combination tree whose path matches the elements
+        /// selected in the given mode; a category with no element selected counts by its first.
+        /// A leaf's position among all leaves is the index of its value slot.
+        /// </summary>
+        protected List<MyTreeNode<bool>> GetCombinations(PaymentCalculation pc, DiffCollection.DiffSelectMode mode)
+        {
+            List<MyTreeNode<bool>> combos = new List<MyTreeNode<bool>>();
+            foreach (MyTreeNode<bool> leaf in pc.Diffs.DiffComboTree.GetAllLeafNodes())
+            {
+                if (leaf.AllNodesInPathMatch(false, true, (int)mode))
+                    combos.Add(leaf);
+            }
+            return combos;
+        }
+
+        /// <summary>
+        /// Names a combination by the elements on its path, e.g. "Lowland, Arable"; "All" when
+        /// the calculation is not differentiated.
+        /// </summary>
+        protected string GetCombinationName(PaymentCalculation pc, MyTreeNode<bool> leaf)
+        {
+            List<int> path = leaf.GetElementIndexesInPath();
+            List<string> names = new List<string>();
+            for (int i = 0; i < path.Count && i < pc.DiffCategories.Count; i++)
+                names.Add(pc.DiffCategories[i].Elements[path[i]]);
+            return names.Count == 0 ? "All" : string.Join(", ", names);
         }
 
         /// <summary>
