@@ -25,7 +25,7 @@ namespace AGRIGRID.Forms {
     public static void ShowSplash() {
       splash = new SplashForm();
       splash.Show();
-      splash.Refresh();
+      Application.DoEvents();
     }
 
     public static void CloseSplash() {
