@@ -41,6 +41,7 @@ namespace AGRIGRID.Forms {
       this.fileLabel.Text = "Current library file:";
       this.fileBox.Dock = DockStyle.Top;
       this.fileBox.ReadOnly = true;
+      this.fileBox.TabStop = false;
       this.fileBox.Name = "fileBox";
       this.buttonPanel.Dock = DockStyle.Bottom;
       this.buttonPanel.Height = 34;
