@@ -98,7 +98,7 @@ namespace AGRIGRID.Forms
                 int slot = leaves.IndexOf(leaf);
                 DataGridViewRow row = new DataGridViewRow { Tag = slot };
                 CreateDGVTextCell(row, GetCombinationName(pc, leaf), true);
-                CreateDGVTextCell(row, pc.Components.ValuesList[slot].RDLimit.GetAmount(Currency).ToString(), false);
+                CreateDGVTextCell(row, pc.Components.ValuesList[slot].RDLimit.GetAmount(Currency).ToString("0.00"), false);
                 limitGrid.Rows.Add(row);
             }
         }
@@ -123,7 +123,7 @@ namespace AGRIGRID.Forms
             else
                 MessageBox.Show("The RD limit must be a number.");
             // shows the kept amount, the old one after a refusal
-            row.Cells[1].Value = limit.GetAmount(Currency).ToString();
+            row.Cells[1].Value = limit.GetAmount(Currency).ToString("0.00");
         }
 
         private void backBtn_Click(object sender, EventArgs e)

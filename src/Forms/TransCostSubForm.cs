@@ -82,7 +82,7 @@ namespace AGRIGRID.Forms
             if (mode == PaymentCalculation.TransCostMode.Fixed)
             {
                 valueLabel.Text = "Value (" + Currency + ")";
-                valueBox.Text = ((FixedTransCost)tc).Value.GetAmount(Currency).ToString();
+                valueBox.Text = ((FixedTransCost)tc).Value.GetAmount(Currency).ToString("0.00");
             }
             else
             {
