@@ -33,7 +33,7 @@ namespace AGRIGRID.Forms
             outputGrid.Columns.AddRange(new DataGridViewColumn[] {
                 CreateDGVTextColumn("Item", false, true), CreateDGVTextColumn("Baseline", false, true),
                 CreateDGVTextColumn("Commitment", false, true), CreateDGVTextColumn("Additional / Amount", false, true) });
-            outputGrid.Columns[0].FillWeight = 250;
+            outputGrid.Columns[0].FillWeight = 160;
             backBtn.BackColor = Color.Azure;
             backBtn.Text = "Back";
             backBtn.UseVisualStyleBackColor = false;
@@ -41,11 +41,12 @@ namespace AGRIGRID.Forms
             buttonPanel.Dock = DockStyle.Bottom;
             buttonPanel.Height = 33;
             buttonPanel.Controls.Add(backBtn);
-            ClientSize = new Size(760, 520);
+            ClientSize = new Size(900, 600);
             Controls.Add(outputGrid);
             Controls.Add(buttonPanel);
             StartPosition = FormStartPosition.CenterScreen;
             Text = "AGRIGRID - Grid Outputs";
+            Shown += new EventHandler(GridOutputForm_Shown);
             ResumeLayout(false);
         }
 
@@ -175,6 +176,13 @@ namespace AGRIGRID.Forms
         {
             decimal pay = basePay + costs;
             return limit > 0 && pay > limit ? limit : pay;
+        }
+
+        // rows holding a sub-mask description are sized to its lines once the grid is laid out
+        private void GridOutputForm_Shown(object sender, EventArgs e)
+        {
+            outputGrid.AutoResizeRows(DataGridViewAutoSizeRowsMode.AllCells);
+            outputGrid.ClearSelection();
         }
 
         private void backBtn_Click(object sender, EventArgs e)
