@@ -18,8 +18,10 @@ namespace AGRIGRID {
       return (decimal)grid.ExchangeRateToEuro;
     }
 
+    // Rounded to ten places and without trailing zeros, so that a converted amount reads as
+    // it was entered.
     public decimal GetAmount(Grid.Currencies c) {
-      return euroAmount * Rate(c);
+      return decimal.Round(euroAmount * Rate(c), 10) / 1.0000000000000000000000000000m;
     }
 
     public void SetAmount(decimal amount, Grid.Currencies c) {

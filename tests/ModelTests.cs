@@ -110,7 +110,7 @@ namespace AGRIGRID.Tests {
       Money m = new Money();
       m.SetAmount(80, Grid.Currencies.GBP);
       Assert.Equal(100, m.GetAmount(Grid.Currencies.EUR));
-      Assert.Equal(80m, decimal.Parse(m.ToString()));
+      Assert.Equal("80", m.ToString());
     }
 
     [Fact]
