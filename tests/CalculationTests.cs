@@ -173,6 +173,10 @@ namespace AGRIGRID.Tests {
       Assert.Contains("is derived from the formula:\n(1) A * B", gve.GetRecursiveValueString(Grid.Currencies.EUR));
       Assert.Equal(60, pc.Components.ValuesList[0].AdditionalCommitment.Value.GetAmount(Grid.Currencies.EUR));
       Assert.Contains("Sub-mask Formula: A * B", Get<DataGridView>(table, "valuesGrid")[BaseCol, Row(table, crops)].ToolTipText);
+      Enter(table, crops, BaseCol, "60");   // left as shown: the sub-mask stays
+      Assert.NotNull(gve.SubMaskProp);
+      Enter(table, crops, BaseCol, "70");
+      Assert.Null(gve.SubMaskProp);
     }
 
     [Fact]

@@ -50,8 +50,8 @@ namespace AGRIGRID.Forms
             valuesGrid.CellEndEdit += valuesGrid_CellEndEdit;
             valuesGrid.CellContentClick += valuesGrid_CellContentClick;
             subMaskMenu = new ContextMenuStrip();
-            backBtn = MakeButton("Back", Color.Azure, backBtn_Click);
-            nextBtn = MakeButton("Next", Color.Azure, nextBtn_Click);
+            backBtn = MakeButton("< Back", Color.Azure, backBtn_Click);
+            nextBtn = MakeButton("Next >", Color.Azure, nextBtn_Click);
             saveGridBtn = MakeButton("Save", Color.LightGreen, saveGridBtn_Click);
             saveAsBtn = MakeButton("Save As", Color.LightGreen, saveAsBtn_Click);
 
@@ -157,8 +157,13 @@ namespace AGRIGRID.Forms
 
         private void ShowValue(DataGridViewCell cell, GridValueElem gve)
         {
-            cell.Value = TwoDecimalPlaces(gve.Value.GetAmount(Settings.Default.currentGrid.CalcCurrency)).ToString();
+            cell.Value = Amount(gve);
             cell.ToolTipText = CreateGridCompToolTip(gve, null);
+        }
+
+        private string Amount(GridValueElem gve)
+        {
+            return TwoDecimalPlaces(gve.Value.GetAmount(Settings.Default.currentGrid.CalcCurrency)).ToString();
         }
 
         // The value element that a column of a row shows or edits.
@@ -179,11 +184,12 @@ namespace AGRIGRID.Forms
             }
             else if (e.ColumnIndex == BaseCol || e.ColumnIndex == CommitCol)
             {
+                GridValueElem gve = ValueElem(fc, e.ColumnIndex);
                 decimal val;
-                if (decimal.TryParse(text, out val))
-                    SetValue(fc, ValueElem(fc, e.ColumnIndex), val, null);
-                else
+                if (!decimal.TryParse(text, out val))
                     MessageBox.Show("The value entered is not a number.");
+                else if (text != Amount(gve)) // a value left as shown keeps its sub-mask
+                    SetValue(fc, gve, val, null);
             }
             ShowValues();
         }

@@ -42,8 +42,8 @@ namespace AGRIGRID.Forms
             elemList = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true, IntegralHeight = false };
             applyBtn = MakeButton("Apply", Color.LightYellow, applyBtn_Click);
             removeBtn = MakeButton("Remove", Color.LightYellow, removeBtn_Click);
-            backBtn = MakeButton("Back", Color.Azure, backBtn_Click);
-            nextBtn = MakeButton("Next", Color.Azure, nextBtn_Click);
+            backBtn = MakeButton("< Back", Color.Azure, backBtn_Click);
+            nextBtn = MakeButton("Next >", Color.Azure, nextBtn_Click);
             saveGridBtn = MakeButton("Save", Color.LightGreen, saveGridBtn_Click);
             saveAsBtn = MakeButton("Save As", Color.LightGreen, saveAsBtn_Click);
             commitList.ItemCheck += commitList_ItemCheck;
@@ -56,8 +56,9 @@ namespace AGRIGRID.Forms
             buttonPanel.Controls.AddRange(new Control[] { backBtn, nextBtn, saveGridBtn, saveAsBtn });
 
             tableLayoutPanel1 = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 3, RowCount = 6 };
-            for (int i = 0; i < 3; i++)
-                tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 33.3F));
+            tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 30F));
+            tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 30F));
+            tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 40F));
             tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 20F));
             tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Percent, 50F));
             tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Absolute, 20F));
@@ -81,7 +82,7 @@ namespace AGRIGRID.Forms
             tableLayoutPanel1.Controls.Add(buttonPanel, 0, 5);
             tableLayoutPanel1.SetColumnSpan(buttonPanel, 3);
 
-            ClientSize = new Size(720, 480);
+            ClientSize = new Size(800, 480);
             MinimumSize = new Size(560, 400);
             Controls.Add(tableLayoutPanel1);
             StartPosition = FormStartPosition.CenterScreen;
