@@ -123,8 +123,11 @@ namespace AGRIGRID.Forms
         /// </summary>
         private void FillLinks<T>(CheckedListBox box, List<T> libList, List<T> linked)
         {
+            // checks set after all items are in, as Mono draws only the first otherwise
             foreach (T item in libList)
-                box.Items.Add(item, linked.Exists(l => l.ToString() == item.ToString()));
+                box.Items.Add(item);
+            for (int i = 0; i < libList.Count; i++)
+                box.SetItemChecked(i, linked.Exists(l => l.ToString() == libList[i].ToString()));
         }
 
         private void Link<T>(List<T> linked, T item, bool on)
@@ -213,8 +216,9 @@ namespace AGRIGRID.Forms
             {
                 DiffCollection diffs = Settings.Default.currentCalculation.Diffs;
                 List<string> elems = ((DiffCategory)appliedList.SelectedItem).Elements;
+                elemList.Items.AddRange(elems.ToArray());
                 for (int i = 0; i < elems.Count; i++)
-                    elemList.Items.Add(elems[i], diffs.GetSelection(DiffCollection.DiffSelectMode.Calc, cat, i));
+                    elemList.SetItemChecked(i, diffs.GetSelection(DiffCollection.DiffSelectMode.Calc, cat, i));
             }
             init = wasInit;
         }
