@@ -168,32 +168,33 @@ namespace AGRIGRID.Forms
             }
         }
 
-        /// <summary>
-        /// Checking a component puts it and its whole sub-tree in use, and the components above
-        /// it (their other sub-components keep their marks); unchecking takes it and its sub-tree
-        /// out of use.
-        /// </summary>
         private void compTree_AfterCheck(object sender, TreeViewEventArgs e)
         {
             if (init)
                 return;
-            FadnComponent fc = (FadnComponent)e.Node.Tag;
-            if (e.Node.Checked)
-                MarkParentsInUse(fc.Parent);
-            fc.SetInUse(e.Node.Checked, e.Node.Checked, true);
+            List<GridComponent> changed = new List<GridComponent> { (FadnComponent)e.Node.Tag };
+            MarkInUse(Settings.Default.currentCalculation.Components, changed, e.Node.Checked);
             init = true;
             ShowInUse(compTree.Nodes);
             init = false;
         }
 
-        // A component out of use has its whole sub-tree out of use, so marking the parents from
-        // the top down clears no mark that is wanted.
-        private void MarkParentsInUse(FadnComponent fc)
+        /// <summary>
+        /// Checking a component puts it, its whole sub-tree and the components above it in use
+        /// (their other sub-components keep their marks); unchecking takes it and its sub-tree
+        /// out of use. A component out of use has its whole sub-tree out of use, so marking the
+        /// components above from the top down clears no mark that is wanted.
+        /// </summary>
+        private void MarkInUse(FadnComponent fc, List<GridComponent> changed, bool inUse)
         {
-            if (fc == null || fc.InUse)
-                return;
-            MarkParentsInUse(fc.Parent);
-            fc.SetInUse(true, false, false);
+            if (fc.ContainsThisOrAnyParent(changed))
+                fc.SetInUse(inUse, inUse, false);
+            else if (inUse && !fc.InUse && fc.ContainsThisOrAnyChild(changed))
+                fc.SetInUse(true, false, false);
+            foreach (FadnComponent sub in fc.PositiveSubComponents)
+                MarkInUse(sub, changed, inUse);
+            foreach (FadnComponent sub in fc.NegativeSubComponents)
+                MarkInUse(sub, changed, inUse);
         }
 
         private void UpdateApplied()
