@@ -126,6 +126,7 @@ namespace AGRIGRID.Tests {
         Click(f, "okBtn_Click");
       });
       Assert.Equal(new[] { "SubMaskForm" }, m.Seen);
+      Assert.Equal(new[] { "Yield loss" }, Nodes(form));
       Assert.EndsWith("= 150", shown);
       SubMask sm = lib.SubMasks[0];
       Assert.Equal("Survey", sm.Elements[1].DataSource);

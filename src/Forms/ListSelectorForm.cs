@@ -55,14 +55,15 @@ namespace AGRIGRID.Forms {
       return b;
     }
 
-    // One node per item, in list order, so a node's index is the item's index in the list.
+    // One node per item, in list order, so a node's index is the item's index in the list. A
+    // sub-mask has no ToString of its own, so its node shows its title.
     private void UpdateTree() {
       if (sort) {
         ArrayList.Adapter(list).Sort();
       }
       treeView.Nodes.Clear();
       foreach (object item in list) {
-        treeView.Nodes.Add(item.ToString());
+        treeView.Nodes.Add(item is SubMask ? ((SubMask)item).Title : item.ToString());
       }
     }
 

@@ -34,7 +34,7 @@ namespace AGRIGRID.Forms {
       elemGrid.Columns.Add("source", "Data source");
       elemGrid.Columns.Add("unit", "Unit");
       elemGrid.Columns.Add("value", "Value");
-      resultLabel = new Label { Dock = DockStyle.Fill, AutoSize = false };
+      resultLabel = new Label { Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft };
       TableLayoutPanel table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 2, RowCount = 5 };
       table.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 70F));
       table.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
