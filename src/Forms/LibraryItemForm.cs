@@ -75,7 +75,7 @@ namespace AGRIGRID.Forms {
 
     private void AddRow(string label, Control control) {
       control.Dock = DockStyle.Fill;
-      table.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left });
+      table.Controls.Add(new Label { Text = label, AutoSize = true, Margin = new Padding(3, 6, 3, 0) });
       table.Controls.Add(control);
     }
 
