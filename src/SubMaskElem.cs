@@ -73,6 +73,7 @@ public class SubMaskElem : ICloneable, IComparable<SubMaskElem>
     SubMaskElem subMaskElem = new SubMaskElem(this.id);
     if (this.title != null) { subMaskElem.title = (string)this.title.Clone(); }
     if (this.unit != null) { subMaskElem.unit = (string)this.unit.Clone(); }
+    if (this.dataSource != null) { subMaskElem.dataSource = (string)this.dataSource.Clone(); }
     subMaskElem.value = this.value;
     // The sub-mask is copied through its own Clone instead of being shared.
     if (this.subMask != null) { subMaskElem.subMask = (SubMask)this.subMask.Clone(); }

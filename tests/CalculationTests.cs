@@ -153,7 +153,7 @@ namespace AGRIGRID.Tests {
     [Fact]
     public void SubMaskValueSetsResultAndShowsDerivation() {
       PaymentCalculation pc = NewCalc();
-      List<SubMaskElem> elems = new List<SubMaskElem> { new SubMaskElem('A', "Yield", "", "t/ha", null), new SubMaskElem('B', "Price", "", "EUR/t", null) };
+      List<SubMaskElem> elems = new List<SubMaskElem> { new SubMaskElem('A', "Yield", "Survey", "t/ha", null), new SubMaskElem('B', "Price", "", "EUR/t", null) };
       elems[0].Value = 2;
       elems[1].Value = 30;
       SubMask libMask = new SubMask("Crop value", "A * B", elems);
@@ -170,6 +170,7 @@ namespace AGRIGRID.Tests {
       GridValueElem gve = crops.ValuesList[0].Baseline;
       Assert.Equal(60, gve.Value.GetAmount(Grid.Currencies.EUR));
       Assert.NotSame(libMask, gve.SubMaskProp);
+      Assert.Equal("Survey", gve.SubMaskProp.Elements[0].DataSource);
       Assert.Contains("is derived from the formula:\n(1) A * B", gve.GetRecursiveValueString(Grid.Currencies.EUR));
       Assert.Equal(60, pc.Components.ValuesList[0].AdditionalCommitment.Value.GetAmount(Grid.Currencies.EUR));
       Assert.Contains("Sub-mask Formula: A * B", Get<DataGridView>(table, "valuesGrid")[BaseCol, Row(table, crops)].ToolTipText);
