@@ -46,6 +46,7 @@ namespace AGRIGRID.Forms {
       descriptionText.Dock = DockStyle.Fill;
       currencyCombo.DropDownStyle = ComboBoxStyle.DropDownList;
       unitCombo.DropDownStyle = ComboBoxStyle.DropDownList;
+      currencyCombo.MinimumSize = unitCombo.MinimumSize = new Size(150, 0);
       diffsList.Dock = DockStyle.Fill;
       diffsList.CheckOnClick = true;
       buttons.Dock = DockStyle.Fill;
@@ -70,7 +71,7 @@ namespace AGRIGRID.Forms {
     }
 
     private void AddRow(string label, Control control, int row) {
-      table.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = AnchorStyles.Left | AnchorStyles.Top }, 0, row);
+      table.Controls.Add(new Label { Text = label, AutoSize = true, Anchor = control == diffsList ? AnchorStyles.Left | AnchorStyles.Top : AnchorStyles.Left }, 0, row);
       table.Controls.Add(control, 1, row);
       table.RowStyles.Add(control == diffsList ? new RowStyle(SizeType.Percent, 100F) : new RowStyle(SizeType.AutoSize));
     }

@@ -50,7 +50,7 @@ namespace AGRIGRID.Forms {
       okBtn.Click += new EventHandler(okBtn_Click);
       AutoScaleDimensions = new SizeF(6F, 13F);
       AutoScaleMode = AutoScaleMode.Font;
-      ClientSize = new Size(520, 95);
+      ClientSize = new Size(520, 88);
       Controls.Add(table);
       StartPosition = FormStartPosition.CenterScreen;
       Text = "AGRIGRID - New Grid";
