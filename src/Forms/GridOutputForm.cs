@@ -178,10 +178,17 @@ namespace AGRIGRID.Forms
             return limit > 0 && pay > limit ? limit : pay;
         }
 
-        // rows holding a sub-mask description are sized to its lines once the grid is laid out
+        // rows holding a sub-mask description are sized to its lines once the grid is laid out;
+        // Mono measures them unwrapped and draws a line short, so they get their wrapped height
+        // and a line more
         private void GridOutputForm_Shown(object sender, EventArgs e)
         {
             outputGrid.AutoResizeRows(DataGridViewAutoSizeRowsMode.AllCells);
+            foreach (DataGridViewRow row in outputGrid.Rows)
+                foreach (DataGridViewCell cell in row.Cells)
+                    if (Convert.ToString(cell.Value).Contains("\n"))
+                        row.Height = Math.Max(row.Height, TextRenderer.MeasureText(Convert.ToString(cell.Value), outputGrid.Font,
+                            new Size(cell.OwningColumn.Width, 0), TextFormatFlags.WordBreak).Height + outputGrid.Font.Height);
             outputGrid.ClearSelection();
         }
 
