@@ -163,7 +163,7 @@ namespace AGRIGRID.Forms
 
         private string Amount(GridValueElem gve)
         {
-            return TwoDecimalPlaces(gve.Value.GetAmount(Settings.Default.currentGrid.CalcCurrency)).ToString();
+            return TwoDecimalPlaces(gve.Value.GetAmount(Settings.Default.currentGrid.CalcCurrency)).ToString("0.##");
         }
 
         // The value element that a column of a row shows or edits.
