@@ -30,12 +30,15 @@ namespace AGRIGRID {
     }
 
     // The additional amount is the extra cost (commitment - baseline) for a cost and the income
-    // foregone (baseline - commitment) for a revenue.
+    // foregone (baseline - commitment) for a revenue, worked out in the grid's currency as the
+    // values were entered.
     public void CalcAdditionalCommitment(FadnComponent fc) {
-      decimal b = baseline.Value.GetAmount(Grid.Currencies.EUR);
-      decimal c = commitment.Value.GetAmount(Grid.Currencies.EUR);
+      Grid grid = Properties.Settings.Default.currentGrid;
+      Grid.Currencies cur = grid == null ? Grid.Currencies.EUR : grid.CalcCurrency;
+      decimal b = baseline.Value.GetAmount(cur);
+      decimal c = commitment.Value.GetAmount(cur);
       decimal additional = fc.Type == FadnComponent.FadnType.Cost ? c - b : b - c;
-      additionalCommitment.Value.SetAmount(additional, Grid.Currencies.EUR);
+      additionalCommitment.Value.SetAmount(additional, cur);
     }
 
     public object Clone() {
