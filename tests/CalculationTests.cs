@@ -1,34 +1,15 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using AGRIGRID.Forms;
 using AGRIGRID.Properties;
 using Xunit;
 
+using static AGRIGRID.Tests.Kit;
+
 namespace AGRIGRID.Tests {
   public class CalculationTests {
     const int BaseCol = 1, BaseSmCol = 3, CommitCol = 4, AddCol = 7;
-
-    static PaymentCalculation NewCalc() {
-      Library lib = new Library();
-      Settings.Default.currentLibrary = lib;
-      Grid g = new Grid();
-      Settings.Default.currentGrid = g;
-      g.Init(214, Grid.Approaches.Balance_Sheet);
-      g.InitBalanceSheetTree(lib.FadnHierarchy);
-      foreach (var pc in g.PaymentCalcs) pc.SetComponents(g.FadnHierarchy);
-      Settings.Default.currentCalculation = g.PaymentCalcs[0];
-      return g.PaymentCalcs[0];
-    }
-
-    static object Call(object form, string name, params object[] args) {
-      return form.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
-    }
-
-    static T Get<T>(object form, string name) {
-      return (T)form.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-    }
 
     // Runs an action that must open no window or message box.
     static void Quiet(System.Action action) {
@@ -55,7 +36,7 @@ namespace AGRIGRID.Tests {
 
     [Fact]
     public void LinksAndInUseMarksReachTheCalculation() {
-      PaymentCalculation pc = NewCalc();
+      PaymentCalculation pc = NewCalculation();
       Library lib = Settings.Default.currentLibrary;
       lib.RDCommitments.Add(new RDCommitment("No ploughing", ""));
       lib.RDCommitments.Add(new RDCommitment("Buffer strips", ""));
@@ -93,7 +74,7 @@ namespace AGRIGRID.Tests {
 
     [Fact]
     public void CategoryCombinationsKeepValuesApartAndRemovingLeavesOneSlot() {
-      PaymentCalculation pc = NewCalc();
+      PaymentCalculation pc = NewCalculation();
       Settings.Default.currentGrid.AvailableDiffs.Add(new DiffCategory("Region", new List<string> { "Lowland", "Upland", "Island" }));
       var f = new PaymentCalcLinkagesForm();
       Get<ListBox>(f, "availList").SelectedIndex = 0;
@@ -125,7 +106,7 @@ namespace AGRIGRID.Tests {
 
     [Fact]
     public void TypedLeafValueUpdatesParentsAndAdditionalCommitment() {
-      PaymentCalculation pc = NewCalc();
+      PaymentCalculation pc = NewCalculation();
       Grid g = Settings.Default.currentGrid;
       g.CalcCurrency = Grid.Currencies.GBP;
       g.ExchangeRateToEuro = 2;
@@ -152,7 +133,7 @@ namespace AGRIGRID.Tests {
 
     [Fact]
     public void SubMaskValueSetsResultAndShowsDerivation() {
-      PaymentCalculation pc = NewCalc();
+      PaymentCalculation pc = NewCalculation();
       List<SubMaskElem> elems = new List<SubMaskElem> { new SubMaskElem('A', "Yield", "Survey", "t/ha", null), new SubMaskElem('B', "Price", "", "EUR/t", null) };
       elems[0].Value = 2;
       elems[1].Value = 30;
@@ -182,7 +163,7 @@ namespace AGRIGRID.Tests {
 
     [Fact]
     public void ValueNotANumberIsRefusedWithMessage() {
-      PaymentCalculation pc = NewCalc();
+      PaymentCalculation pc = NewCalculation();
       FadnComponent crops = Child(Child(pc.Components, true, 0), true, 0);
       var table = new GridTableForm();
       Enter(table, crops, BaseCol, "40");

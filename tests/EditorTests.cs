@@ -1,23 +1,16 @@
 using System;
 using System.Collections;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using AGRIGRID.Forms;
 using AGRIGRID.Properties;
 using Xunit;
 using Mode = AGRIGRID.Forms.ListSelectorForm.TreeViewMode;
 
+using static AGRIGRID.Tests.Kit;
+
 namespace AGRIGRID.Tests {
   public class EditorTests {
-    private static object Field(object o, string name) {
-      return o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-    }
-
-    private static void Click(object form, string handler) {
-      form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
-    }
-
     private static Library lib;
 
     private static ListSelectorForm Open(Mode mode, bool sort) {
@@ -27,12 +20,12 @@ namespace AGRIGRID.Tests {
     }
 
     private static void Select(ListSelectorForm form, int i) {
-      TreeView tree = (TreeView)Field(form, "treeView");
+      TreeView tree = (TreeView)Get<object>(form, "treeView");
       tree.SelectedNode = tree.Nodes[i];
     }
 
     private static string[] Nodes(ListSelectorForm form) {
-      return ((TreeView)Field(form, "treeView")).Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+      return ((TreeView)Get<object>(form, "treeView")).Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
     }
 
     // Opens the item editor with addBtn_Click (or editBtn_Click on node i), fills its boxes
@@ -42,10 +35,10 @@ namespace AGRIGRID.Tests {
         Select(form, i);
       }
       Modal m = Modal.Run(() => Click(form, i < 0 ? "addBtn_Click" : "editBtn_Click"), f => {
-        ((TextBox)Field(f, "titleBox")).Text = title;
-        ((TextBox)(Field(f, "detailsBox") ?? Field(f, "codeBox"))).Text = more;
+        ((TextBox)Get<object>(f, "titleBox")).Text = title;
+        ((TextBox)(Get<object>(f, "detailsBox") ?? Get<object>(f, "codeBox"))).Text = more;
         if (type != null) {
-          ((ComboBox)Field(f, "typeCombo")).SelectedItem = type;
+          ((ComboBox)Get<object>(f, "typeCombo")).SelectedItem = type;
         }
         Click(f, "okBtn_Click");
       });
@@ -115,14 +108,14 @@ namespace AGRIGRID.Tests {
       ListSelectorForm form = Open(Mode.subMaskMode, true);
       string shown = null;
       Modal m = Modal.Run(() => Click(form, "addBtn_Click"), f => {
-        ((TextBox)Field(f, "titleBox")).Text = "Yield loss";
-        ((TextBox)Field(f, "formulaBox")).Text = "(A - B) * P";
-        DataGridView grid = (DataGridView)Field(f, "elemGrid");
+        ((TextBox)Get<object>(f, "titleBox")).Text = "Yield loss";
+        ((TextBox)Get<object>(f, "formulaBox")).Text = "(A - B) * P";
+        DataGridView grid = (DataGridView)Get<object>(f, "elemGrid");
         grid.Rows.Add("A", "Normal yield", "FADN", "t/ha", "6");
         grid.Rows.Add("B", "Yield", "Survey", "t/ha", "4.5");
         grid.Rows.Add("P", "Price", "", "EUR/t", "100");
         Click(f, "evaluateBtn_Click");
-        shown = ((Label)Field(f, "resultLabel")).Text;
+        shown = ((Label)Get<object>(f, "resultLabel")).Text;
         Click(f, "okBtn_Click");
       });
       Assert.Equal(new[] { "SubMaskForm" }, m.Seen);
@@ -141,7 +134,7 @@ namespace AGRIGRID.Tests {
     public void SubMaskValueNotANumberChangesNothing() {
       SubMask sm = new SubMask("Loss", "A", new System.Collections.Generic.List<SubMaskElem> { new SubMaskElem('A') });
       SubMaskForm f = new SubMaskForm(sm);
-      ((DataGridView)Field(f, "elemGrid")).Rows[0].Cells[4].Value = "six";
+      ((DataGridView)Get<object>(f, "elemGrid")).Rows[0].Cells[4].Value = "six";
       Modal m = Modal.Run(() => Click(f, "okBtn_Click"), Modal.Close(DialogResult.OK));
       Assert.Equal(new[] { "MessageBox" }, m.Seen);
       Assert.NotEqual(DialogResult.OK, f.DialogResult);

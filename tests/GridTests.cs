@@ -1,32 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using AGRIGRID.Forms;
 using AGRIGRID.Properties;
 using Xunit;
 
+using static AGRIGRID.Tests.Kit;
+
 namespace AGRIGRID.Tests {
   public class GridTests {
-    static void Click(Form f, string handler) {
-      f.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(f, new object[] { null, EventArgs.Empty });
-    }
-
-    static T Field<T>(Form f, string name) {
-      return (T)f.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
-    }
-
-    static Grid NewGrid(Library lib) {
-      Settings.Default.currentLibrary = lib;
-      Grid g = new Grid();
-      Settings.Default.currentGrid = g;
-      g.Init(214, Grid.Approaches.Balance_Sheet);
-      g.InitBalanceSheetTree(lib.FadnHierarchy);
-      foreach (var pc in g.PaymentCalcs) pc.SetComponents(g.FadnHierarchy);
-      return g;
-    }
-
     [Theory]
     [InlineData(Grid.Approaches.Balance_Sheet)]
     [InlineData(Grid.Approaches.Practices)]
@@ -38,8 +21,8 @@ namespace AGRIGRID.Tests {
       Settings.Default.currentLibrary = lib;
       Settings.Default.gridPath = "/tmp/grids/old.agg";
       NewGridForm form = new NewGridForm();
-      Field<ComboBox>(form, "rdMeasureCombo").SelectedItem = lib.RDMeasures[3];
-      Field<ComboBox>(form, "approachCombo").SelectedItem = approach;
+      Get<ComboBox>(form, "rdMeasureCombo").SelectedItem = lib.RDMeasures[3];
+      Get<ComboBox>(form, "approachCombo").SelectedItem = approach;
       // The grid window is closed from its message loop, so that its closing question gets answered too.
       Action<Form> closeGrid = f => f.BeginInvoke(new Action(() => f.DialogResult = DialogResult.Cancel));
       Modal m = Modal.Run(() => Click(form, "okBtn_Click"), closeGrid, Modal.Close(DialogResult.No));
@@ -78,13 +61,14 @@ namespace AGRIGRID.Tests {
     public void GeneralSettingsChangeTheGrid() {
       Library lib = new Library();
       lib.DiffCategories.Add(new DiffCategory("Region", new List<string> { "North", "South" }));
-      Grid g = NewGrid(lib);
+      NewCalculation(lib);
+      Grid g = Settings.Default.currentGrid;
       GeneralSettingsForm form = new GeneralSettingsForm();
-      Field<TextBox>(form, "descriptionText").Text = "Upland grid";
-      Field<ComboBox>(form, "currencyCombo").SelectedItem = Grid.Currencies.GBP;
-      Field<TextBox>(form, "rateText").Text = "2";
-      Field<ComboBox>(form, "unitCombo").SelectedItem = Grid.Unit.Holding;
-      Field<CheckedListBox>(form, "diffsList").SetItemChecked(0, true);
+      Get<TextBox>(form, "descriptionText").Text = "Upland grid";
+      Get<ComboBox>(form, "currencyCombo").SelectedItem = Grid.Currencies.GBP;
+      Get<TextBox>(form, "rateText").Text = "2";
+      Get<ComboBox>(form, "unitCombo").SelectedItem = Grid.Unit.Holding;
+      Get<CheckedListBox>(form, "diffsList").SetItemChecked(0, true);
       Modal m = Modal.Run(() => Click(form, "okBtn_Click"));
       Assert.Empty(m.Seen);
       Assert.Equal("Upland grid", g.Description);
@@ -96,10 +80,11 @@ namespace AGRIGRID.Tests {
 
     [Fact]
     public void GeneralSettingsRefuseARateThatIsNotPositive() {
-      Grid g = NewGrid(new Library());
+      NewCalculation();
+      Grid g = Settings.Default.currentGrid;
       GeneralSettingsForm form = new GeneralSettingsForm();
-      Field<TextBox>(form, "descriptionText").Text = "Upland grid";
-      Field<TextBox>(form, "rateText").Text = "0";
+      Get<TextBox>(form, "descriptionText").Text = "Upland grid";
+      Get<TextBox>(form, "rateText").Text = "0";
       Modal m = Modal.Run(() => Click(form, "okBtn_Click"), Modal.Close(DialogResult.OK));
       Assert.Equal(new[] { "MessageBox" }, m.Seen);
       Assert.Equal("None", g.Description);

@@ -1,11 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using System.Windows.Forms;
 using AGRIGRID.Forms;
 using AGRIGRID.Properties;
 using Xunit;
+
+using static AGRIGRID.Tests.Kit;
 
 namespace AGRIGRID.Tests {
   // Each test runs in its own temp folder (the folder of libraryPath); the settings it changes are
@@ -32,10 +33,6 @@ namespace AGRIGRID.Tests {
       s.gridPath = gridPath;
       s.currentLibrary = library;
       Directory.Delete(dir, true);
-    }
-
-    static void Click(object form, string handler) {
-      form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { null, EventArgs.Empty });
     }
 
     static T Find<T>(Control parent, Func<T, bool> match) where T : Control {

@@ -3,22 +3,10 @@ using System.IO;
 using AGRIGRID.Properties;
 using Xunit;
 
+using static AGRIGRID.Tests.Kit;
+
 namespace AGRIGRID.Tests {
   public class ModelTests {
-    // A grid of the default library (Balance_Sheet) with one calculation attached to its tree.
-    internal static PaymentCalculation NewCalculation() {
-      Library lib = new Library();
-      Settings.Default.currentLibrary = lib;
-      Grid g = new Grid();
-      Settings.Default.currentGrid = g;
-      g.Init(214, Grid.Approaches.Balance_Sheet);
-      g.InitBalanceSheetTree(lib.FadnHierarchy);
-      foreach (PaymentCalculation p in g.PaymentCalcs) {
-        p.SetComponents(g.FadnHierarchy);
-      }
-      return g.PaymentCalcs[0];
-    }
-
     private static FadnComponent Leaf(FadnComponent root, bool output, int i) {
       return (output ? root.PositiveSubComponents[0] : root.NegativeSubComponents[0]).PositiveSubComponents[i];
     }

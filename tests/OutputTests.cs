@@ -1,10 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using AGRIGRID.Forms;
 using AGRIGRID.Properties;
 using Xunit;
+
+using static AGRIGRID.Tests.Kit;
 
 namespace AGRIGRID.Tests {
   public class OutputTests {
@@ -14,15 +15,10 @@ namespace AGRIGRID.Tests {
     // A grid of measure 214 with one calculation: crops give up 200 of income, seeds cost 30 more,
     // so the base payment (root's additional commitment) is 230.
     static void MakeGrid(Grid.Currencies cur, double rate) {
-      Settings.Default.currentLibrary = new Library();
-      g = new Grid();
-      Settings.Default.currentGrid = g;
+      pc = NewCalculation();
+      g = Settings.Default.currentGrid;
       g.CalcCurrency = cur;
       g.ExchangeRateToEuro = rate;
-      g.Init(214, Grid.Approaches.Balance_Sheet);
-      g.InitBalanceSheetTree(Settings.Default.currentLibrary.FadnHierarchy);
-      pc = g.PaymentCalcs[0];
-      pc.SetComponents(g.FadnHierarchy);
       Output.PositiveSubComponents[2].SetInUse(false, false, true);
     }
 
@@ -44,7 +40,7 @@ namespace AGRIGRID.Tests {
 
     static List<string[]> Rows() {
       GridOutputForm f = new GridOutputForm();
-      DataGridView dgv = (DataGridView)typeof(GridOutputForm).GetField("outputGrid", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+      DataGridView dgv = Get<DataGridView>(f, "outputGrid");
       List<string[]> rows = dgv.Rows.Cast<DataGridViewRow>().Select(r => r.Cells.Cast<DataGridViewCell>().Select(c => (string)c.Value).ToArray()).ToList();
       f.Dispose();
       return rows;

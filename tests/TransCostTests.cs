@@ -1,37 +1,21 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Windows.Forms;
 using AGRIGRID.Forms;
 using AGRIGRID.Properties;
 using Xunit;
 
+using static AGRIGRID.Tests.Kit;
+
 namespace AGRIGRID.Tests {
   public class TransCostTests {
-    const BindingFlags Priv = BindingFlags.NonPublic | BindingFlags.Instance;
-
-    static T Get<T>(object o, string name) {
-      return (T)o.GetType().GetField(name, Priv).GetValue(o);
-    }
-
-    static void Click(object f, string handler, object e = null) {
-      f.GetType().GetMethod(handler, Priv).Invoke(f, new[] { null, e ?? EventArgs.Empty });
-    }
-
     // a grid in GBP (0.9 GBP for one euro) with its first calculation current
     static PaymentCalculation NewCalc(PaymentCalculation.TransCostMode mode) {
-      Library lib = new Library();
-      Settings.Default.currentLibrary = lib;
-      Grid g = new Grid();
-      Settings.Default.currentGrid = g;
-      g.Init(214, Grid.Approaches.Balance_Sheet);
-      g.InitBalanceSheetTree(lib.FadnHierarchy);
-      foreach (var p in g.PaymentCalcs) p.SetComponents(g.FadnHierarchy);
+      PaymentCalculation pc = NewCalculation();
+      Grid g = Settings.Default.currentGrid;
       g.CalcCurrency = Grid.Currencies.GBP;
       g.ExchangeRateToEuro = 0.9;
-      PaymentCalculation pc = g.PaymentCalcs[0];
       pc.TCMode = mode;
-      Settings.Default.currentCalculation = pc;
       return pc;
     }
 
