@@ -189,6 +189,35 @@ namespace AGRIGRID.Forms
         }
 
         /// <summary>
+        /// Create a button of the given colour that calls the handler when clicked
+        /// </summary>
+        internal static Button CreateButton(string text, Color colour, EventHandler click)
+        {
+            Button b = new Button { Text = text, BackColor = colour, UseVisualStyleBackColor = false, AutoSize = true };
+            b.Click += click;
+            return b;
+        }
+
+        /// <summary>
+        /// Opens the next window of the calculation chain in this one's place. An Ignore result
+        /// (Finish at the end of the chain) closes this window too; any other result returns the
+        /// user here.
+        /// </summary>
+        protected void ShowNextInChain(Form next)
+        {
+            Hide();
+            if (next.ShowDialog() == DialogResult.Ignore)
+            {
+                DialogResult = DialogResult.Ignore;
+                Close();
+            }
+            else
+            {
+                Show();
+            }
+        }
+
+        /// <summary>
         /// The leaves of the calculation's combination tree whose path matches the elements
         /// selected in the given mode; a category with no element selected counts by its first.
         /// A leaf's position among all leaves is the index of its value slot.

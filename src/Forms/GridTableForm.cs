@@ -50,10 +50,10 @@ namespace AGRIGRID.Forms
             valuesGrid.CellEndEdit += valuesGrid_CellEndEdit;
             valuesGrid.CellContentClick += valuesGrid_CellContentClick;
             subMaskMenu = new ContextMenuStrip();
-            backBtn = MakeButton("< Back", Color.Azure, backBtn_Click);
-            nextBtn = MakeButton("Next >", Color.Azure, nextBtn_Click);
-            saveGridBtn = MakeButton("Save", Color.LightGreen, saveGridBtn_Click);
-            saveAsBtn = MakeButton("Save As", Color.LightGreen, saveAsBtn_Click);
+            backBtn = CreateButton("< Back", Color.Azure, backBtn_Click);
+            nextBtn = CreateButton("Next >", Color.Azure, nextBtn_Click);
+            saveGridBtn = CreateButton("Save", Color.LightGreen, saveGridBtn_Click);
+            saveAsBtn = CreateButton("Save As", Color.LightGreen, saveAsBtn_Click);
 
             topPanel = new FlowLayoutPanel { Dock = DockStyle.Fill };
             topPanel.Controls.Add(new Label { Text = "Combination", AutoSize = true, Margin = new Padding(3, 6, 3, 0) });
@@ -73,13 +73,6 @@ namespace AGRIGRID.Forms
             Controls.Add(tableLayoutPanel1);
             StartPosition = FormStartPosition.CenterScreen;
             Text = "AGRIGRID - Grid Table";
-        }
-
-        private Button MakeButton(string text, Color colour, EventHandler click)
-        {
-            Button b = new Button { Text = text, BackColor = colour, AutoSize = true };
-            b.Click += click;
-            return b;
         }
 
         // The combinations matching the calculation's Calc selection, in the order of the combo
@@ -260,19 +253,7 @@ namespace AGRIGRID.Forms
         {
             try
             {
-                // An Ignore result (Finish at the end of the chain) closes this window too; any
-                // other result returns the user here.
-                Hide();
-                TransactionCostsForm tcf = new TransactionCostsForm();
-                if (tcf.ShowDialog() == DialogResult.Ignore)
-                {
-                    DialogResult = DialogResult.Ignore;
-                    Close();
-                }
-                else
-                {
-                    Show();
-                }
+                ShowNextInChain(new TransactionCostsForm());
             }
             catch (Exception ex)
             {

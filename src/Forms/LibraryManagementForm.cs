@@ -28,11 +28,11 @@ namespace AGRIGRID.Forms {
       this.fileLabel = new Label();
       this.fileBox = new TextBox();
       this.buttonPanel = new FlowLayoutPanel();
-      this.newBtn = MakeButton("New", Color.LightYellow, this.newBtn_Click);
-      this.openBtn = MakeButton("Open", Color.LightYellow, this.openBtn_Click);
-      this.saveBtn = MakeButton("Save", Color.LightGreen, this.saveBtn_Click);
-      this.saveAsBtn = MakeButton("Save As", Color.LightGreen, this.saveAsBtn_Click);
-      this.backBtn = MakeButton("Back", Color.Azure, this.backBtn_Click);
+      this.newBtn = BaseGridForm.CreateButton("New", Color.LightYellow, this.newBtn_Click);
+      this.openBtn = BaseGridForm.CreateButton("Open", Color.LightYellow, this.openBtn_Click);
+      this.saveBtn = BaseGridForm.CreateButton("Save", Color.LightGreen, this.saveBtn_Click);
+      this.saveAsBtn = BaseGridForm.CreateButton("Save As", Color.LightGreen, this.saveAsBtn_Click);
+      this.backBtn = BaseGridForm.CreateButton("Back", Color.Azure, this.backBtn_Click);
       this.buttonPanel.SuspendLayout();
       this.SuspendLayout();
       this.fileLabel.Dock = DockStyle.Top;
@@ -58,15 +58,6 @@ namespace AGRIGRID.Forms {
       this.buttonPanel.ResumeLayout(false);
       this.ResumeLayout(false);
       this.PerformLayout();
-    }
-
-    private static Button MakeButton(string text, Color color, EventHandler click) {
-      Button b = new Button();
-      b.Text = text;
-      b.BackColor = color;
-      b.UseVisualStyleBackColor = false;
-      b.Click += click;
-      return b;
     }
 
     /// <summary>

@@ -40,12 +40,12 @@ namespace AGRIGRID.Forms
             availList = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
             appliedList = new ListBox { Dock = DockStyle.Fill, IntegralHeight = false };
             elemList = new CheckedListBox { Dock = DockStyle.Fill, CheckOnClick = true, IntegralHeight = false };
-            applyBtn = MakeButton("Apply", Color.LightYellow, applyBtn_Click);
-            removeBtn = MakeButton("Remove", Color.LightYellow, removeBtn_Click);
-            backBtn = MakeButton("< Back", Color.Azure, backBtn_Click);
-            nextBtn = MakeButton("Next >", Color.Azure, nextBtn_Click);
-            saveGridBtn = MakeButton("Save", Color.LightGreen, saveGridBtn_Click);
-            saveAsBtn = MakeButton("Save As", Color.LightGreen, saveAsBtn_Click);
+            applyBtn = CreateButton("Apply", Color.LightYellow, applyBtn_Click);
+            removeBtn = CreateButton("Remove", Color.LightYellow, removeBtn_Click);
+            backBtn = CreateButton("< Back", Color.Azure, backBtn_Click);
+            nextBtn = CreateButton("Next >", Color.Azure, nextBtn_Click);
+            saveGridBtn = CreateButton("Save", Color.LightGreen, saveGridBtn_Click);
+            saveAsBtn = CreateButton("Save As", Color.LightGreen, saveAsBtn_Click);
             commitList.ItemCheck += commitList_ItemCheck;
             regList.ItemCheck += regList_ItemCheck;
             compTree.AfterCheck += compTree_AfterCheck;
@@ -87,13 +87,6 @@ namespace AGRIGRID.Forms
             Controls.Add(tableLayoutPanel1);
             StartPosition = FormStartPosition.CenterScreen;
             Text = "AGRIGRID - Calculation Linkages";
-        }
-
-        private Button MakeButton(string text, Color colour, EventHandler click)
-        {
-            Button b = new Button { Text = text, BackColor = colour, AutoSize = true };
-            b.Click += click;
-            return b;
         }
 
         private Label MakeLabel(string text)
@@ -284,19 +277,7 @@ namespace AGRIGRID.Forms
         {
             try
             {
-                // An Ignore result (Finish at the end of the chain) closes this window too; any
-                // other result returns the user here.
-                Hide();
-                GridTableForm gtf = new GridTableForm();
-                if (gtf.ShowDialog() == DialogResult.Ignore)
-                {
-                    DialogResult = DialogResult.Ignore;
-                    Close();
-                }
-                else
-                {
-                    Show();
-                }
+                ShowNextInChain(new GridTableForm());
             }
             catch (Exception ex)
             {

@@ -28,10 +28,10 @@ namespace AGRIGRID.Forms
             limitGrid = new DataGridView { Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false };
             limitGrid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
             limitGrid.CellEndEdit += new DataGridViewCellEventHandler(limitGrid_CellEndEdit);
-            backBtn = NewButton("< Back", Color.Azure, backBtn_Click);
-            finishBtn = NewButton("Finish", Color.Azure, finishBtn_Click);
-            saveGridBtn = NewButton("Save", Color.LightGreen, saveGridBtn_Click);
-            saveAsBtn = NewButton("Save As", Color.LightGreen, saveAsBtn_Click);
+            backBtn = CreateButton("< Back", Color.Azure, backBtn_Click);
+            finishBtn = CreateButton("Finish", Color.Azure, finishBtn_Click);
+            saveGridBtn = CreateButton("Save", Color.LightGreen, saveGridBtn_Click);
+            saveAsBtn = CreateButton("Save As", Color.LightGreen, saveAsBtn_Click);
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Fill };
             buttons.Controls.AddRange(new Control[] { backBtn, finishBtn, saveGridBtn, saveAsBtn });
             var table = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 1, RowCount = 5 };
@@ -49,13 +49,6 @@ namespace AGRIGRID.Forms
             ClientSize = new Size(520, 400);
             MinimumSize = new Size(420, 320);
             StartPosition = FormStartPosition.CenterScreen;
-        }
-
-        private static Button NewButton(string text, Color colour, EventHandler click)
-        {
-            Button b = new Button { Text = text, BackColor = colour };
-            b.Click += click;
-            return b;
         }
 
         private static Grid.Currencies Currency
