@@ -161,6 +161,7 @@ namespace AGRIGRID {
         FileStream stream = new FileStream(filename, FileMode.Open);
         try {
           BinaryFormatter formatter1 = new BinaryFormatter();
+          formatter1.Binder = new FileTypesBinder();
           Grid graph = (Grid)formatter1.Deserialize(stream);
           return graph;
         } catch (System.Runtime.Serialization.SerializationException ex) {
@@ -192,6 +193,7 @@ namespace AGRIGRID {
         }
       } catch (Exception ex) {
         System.Windows.Forms.MessageBox.Show("Failed to save grid file: " + ex.Message);
+        throw;
       }
     }
     #endregion Methods

@@ -103,6 +103,7 @@ namespace AGRIGRID {
         FileStream stream = new FileStream(filename, FileMode.Open);
         try {
           BinaryFormatter formatter1 = new BinaryFormatter();
+          formatter1.Binder = new FileTypesBinder();
           return (Library)formatter1.Deserialize(stream);
         } catch (System.Runtime.Serialization.SerializationException ex) {
           if (!quiet) {

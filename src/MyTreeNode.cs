@@ -75,7 +75,7 @@ namespace AGRIGRID
         public bool Equals(T other)
         {
 
-            return Equals(other);
+            return Equals((object)other);
 
         }
         #endregion

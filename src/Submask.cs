@@ -167,7 +167,7 @@ namespace AGRIGRID
                 if (firstInnerOpenBracketNdx != -1)
                 {
                     int outerCloseBracketNdx = expr.IndexOf(")", firstInnerOpenBracketNdx);
-                    if (firstInnerOpenBracketNdx != -1)
+                    if (outerCloseBracketNdx != -1)
                     {
                         // Take start of expression from 0 to first open bracket
                         string head = "";
@@ -187,8 +187,11 @@ namespace AGRIGRID
                         }
 
                         // Now re-combine head + evalutated bracketed parts + tail, and recurse to evaluate
-                        return EvaluateSingleExpression(head + " " + EvaluateSingleExpression(bracketed) + " " + tail);
+                        // A large value is written without "+" ("1E20", not "1E+20") so that it
+                        // is not split as an addition.
+                        return EvaluateSingleExpression(head + " " + EvaluateSingleExpression(bracketed).ToString().Replace("E+", "E") + " " + tail);
                     }
+                    throw new Exception("There is a mismatch of brackets in the formula: an open bracket has no close bracket after it.");
                 }
 
                 // No brackets, so proceed with the calculations

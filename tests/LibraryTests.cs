@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using AGRIGRID.Forms;
 using AGRIGRID.Properties;
@@ -9,6 +11,24 @@ using Xunit;
 using static AGRIGRID.Tests.Kit;
 
 namespace AGRIGRID.Tests {
+  // A class of the tests' own that a grid or library file must not be able to build.
+  [Serializable]
+  public class Foreign {
+    public static bool Built;
+
+    [OnDeserialized]
+    void Done(StreamingContext c) {
+      Built = true;
+    }
+
+    public static string Write(string path) {
+      using (FileStream stream = File.Create(path)) {
+        new BinaryFormatter().Serialize(stream, new Foreign());
+      }
+      return path;
+    }
+  }
+
   // Each test runs in its own temp folder (the folder of libraryPath); the settings it changes are
   // put back in Dispose.
   public class LibraryTests : IDisposable {
@@ -90,6 +110,28 @@ namespace AGRIGRID.Tests {
         Assert.Equal(0, m.Unexpected);
         Assert.Same(current, s.currentLibrary);
         Assert.Equal(dir, s.libraryPath);
+        // a file that holds another class is refused before anything of it is built
+        string other = Foreign.Write(Path.Combine(dir, "other.agl"));
+        m = Modal.Run(() => Click(f, "openBtn_Click"), Pick(other), Modal.Close(DialogResult.OK), Modal.Close(DialogResult.OK));
+        Assert.False(Foreign.Built);
+        Assert.Equal(0, m.Unexpected);
+        Assert.Same(current, s.currentLibrary);
+      }
+    }
+
+    [Fact]
+    public void OpeningAGridThatCannotBeReadShowsTheErrorsAndKeepsTheStartWindow() {
+      string other = Foreign.Write(Path.Combine(dir, "other.agg"));
+      using (StartupForm f = new StartupForm()) {
+        s.gridPath = other;
+        s.currentLibrary = new Library();
+        Settings.Default.currentGrid = null;
+        Action<Form> ok = Modal.Close(DialogResult.OK);
+        Modal m = Modal.Run(() => Click(f, "openGridBtn_Click"), Pick(other), ok, ok, ok);
+        Assert.False(Foreign.Built);
+        Assert.Equal(new[] { "MessageBox", "MessageBox", "MessageBox" }, m.Seen.GetRange(1, 3));
+        Assert.Equal(0, m.Unexpected);
+        Assert.Null(Settings.Default.currentGrid);
       }
     }
 

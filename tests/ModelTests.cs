@@ -68,6 +68,8 @@ namespace AGRIGRID.Tests {
       diffs.RemoveCategory(0);
       Assert.Single(leaf.ValuesList);
       Assert.Single(pc.Components.ValuesList);
+      // a node is not equal to a data value (and the typed Equals returns)
+      Assert.False(diffs.DiffComboTree.Equals(true));
     }
 
     [Fact]

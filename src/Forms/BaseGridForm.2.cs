@@ -47,6 +47,7 @@ namespace AGRIGRID.Forms
                     Properties.Settings.Default.gridPath = saveFileDialog.FileName;
                     g.Save(saveFileDialog.FileName);
                 }
+                saveFileDialog.Dispose();
             }
             catch (Exception ex)
             {
@@ -215,6 +216,7 @@ namespace AGRIGRID.Forms
             {
                 Show();
             }
+            next.Dispose();
         }
 
         /// <summary>

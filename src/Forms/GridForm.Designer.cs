@@ -96,6 +96,7 @@ namespace AGRIGRID.Forms
                 this.Hide();
                 generalSettings.ShowDialog();
                 this.Show();
+                generalSettings.Dispose();
             }
             catch (Exception except)
             {
@@ -127,6 +128,7 @@ namespace AGRIGRID.Forms
                 this.Hide();
                 calcsForm.ShowDialog();
                 this.Show();
+                calcsForm.Dispose();
             }
             catch (Exception except)
             {
@@ -149,7 +151,7 @@ namespace AGRIGRID.Forms
 
             if (asker == DialogResult.Yes)
             {
-                this.saveAsGrid(sender, e);
+                this.saveGrid(sender, e);
             }
             else if (asker == DialogResult.Cancel)
             {
@@ -173,6 +175,7 @@ namespace AGRIGRID.Forms
                     this.Hide();
                     outputsForm.ShowDialog();
                     this.Show();
+                    outputsForm.Dispose();
                 }
             }
             catch (Exception except)

@@ -38,6 +38,7 @@ public partial class LibraryForm : Form
 		    this.Hide();
 		    form.ShowDialog();
 		    this.Show();
+		    form.Dispose();
 	    }
     }
     catch(Exception ex)
@@ -61,6 +62,7 @@ public partial class LibraryForm : Form
 		    this.Hide();
 		    form.ShowDialog();
 		    this.Show();
+		    form.Dispose();
 	    }
     }
     catch(Exception ex)
@@ -86,6 +88,7 @@ public partial class LibraryForm : Form
 		    this.Hide();
 		    form.ShowDialog();
 		    this.Show();
+		    form.Dispose();
 	    }
     }
     catch(Exception ex)
@@ -109,6 +112,7 @@ public partial class LibraryForm : Form
 	    this.Hide();
 	    form.ShowDialog();
 	    this.Show();
+	    form.Dispose();
     }
     catch(Exception ex)
     {
@@ -131,6 +135,7 @@ public partial class LibraryForm : Form
 		    this.Hide();
 		    form.ShowDialog();
 		    this.Show();
+		    form.Dispose();
 	    }
     }
     catch(Exception ex)
@@ -154,6 +159,7 @@ public partial class LibraryForm : Form
 		    this.Hide();
 		    form.ShowDialog();
 		    this.Show();
+		    form.Dispose();
 	    }
     }
     catch(Exception ex)
@@ -171,6 +177,7 @@ public partial class LibraryForm : Form
 	    this.Hide();
 	    form.ShowDialog();
 	    this.Show();
+	    form.Dispose();
     }
     catch(Exception ex)
     {

@@ -80,7 +80,8 @@ namespace AGRIGRID.Forms {
           }
           Properties.Settings.Default.firstRun = false;
         }
-      } catch {//do nothing
+      } catch (Exception ex) {
+        MessageBox.Show("An error occurred while creating the library: " + ex.Message);
       }
     }
 
@@ -144,12 +145,10 @@ namespace AGRIGRID.Forms {
             }
           } catch (System.Exception ex) {
             MessageBox.Show("An error occurred while running grid editor: " + ex.Message);
-            throw;
           }
         }
       } catch (System.Exception ex) {
         MessageBox.Show("An error occurred while loading a grid: " + ex.Message);
-        throw;
       }
     }
 

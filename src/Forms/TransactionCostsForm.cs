@@ -437,6 +437,7 @@ namespace AGRIGRID.Forms
 
                     UpdateTCList(pc.TransCosts);
                 }
+                tcsf.Dispose();
 
                 Show();
             }
@@ -465,6 +466,7 @@ namespace AGRIGRID.Forms
                     {
                         UpdateTCList(pc.TransCosts);
                     }
+                    tcsf.Dispose();
 
                     Show();
                 }
@@ -506,6 +508,7 @@ namespace AGRIGRID.Forms
                     Enabled = true;
                     Show();
                 }
+                rdf.Dispose();
             }
             catch (Exception ex)
             {
