@@ -160,10 +160,9 @@ namespace AGRIGRID {
       try {
         FileStream stream = new FileStream(filename, FileMode.Open);
         try {
-          BinaryFormatter formatter1 = new BinaryFormatter();
-          formatter1.Binder = new FileTypesBinder();
-          Grid graph = (Grid)formatter1.Deserialize(stream);
-          return graph;
+          BinaryFormatter formatter = new BinaryFormatter();
+          formatter.Binder = new FileTypesBinder();
+          return (Grid)formatter.Deserialize(stream);
         } catch (System.Runtime.Serialization.SerializationException ex) {
           System.Windows.Forms.MessageBox.Show("De-serialization problem occurred while reading grid file: " + ex.Message);
           throw;
@@ -182,9 +181,9 @@ namespace AGRIGRID {
         // Try to open the file to write. Will create a new file if one does not exist
         FileStream stream = new FileStream(filename, FileMode.Create);
         // The binary formatter uses custom binary format
-        BinaryFormatter formatter1 = new BinaryFormatter();
+        BinaryFormatter formatter = new BinaryFormatter();
         try {
-          formatter1.Serialize(stream, this);
+          formatter.Serialize(stream, this);
         } catch (System.Runtime.Serialization.SerializationException ex) {
           System.Windows.Forms.MessageBox.Show("Serialization problem occurred while writing library file: " + ex.Message);
           throw;

@@ -102,9 +102,9 @@ namespace AGRIGRID {
       try {
         FileStream stream = new FileStream(filename, FileMode.Open);
         try {
-          BinaryFormatter formatter1 = new BinaryFormatter();
-          formatter1.Binder = new FileTypesBinder();
-          return (Library)formatter1.Deserialize(stream);
+          BinaryFormatter formatter = new BinaryFormatter();
+          formatter.Binder = new FileTypesBinder();
+          return (Library)formatter.Deserialize(stream);
         } catch (System.Runtime.Serialization.SerializationException ex) {
           if (!quiet) {
             System.Windows.Forms.MessageBox.Show("De-serialization problem occurred while reading library file: " + ex.Message);
@@ -125,9 +125,9 @@ namespace AGRIGRID {
     public void Save(string filename) {
       try {
         FileStream stream = new FileStream(filename, FileMode.Create);
-        BinaryFormatter formatter1 = new BinaryFormatter();
+        BinaryFormatter formatter = new BinaryFormatter();
         try {
-          formatter1.Serialize(stream, this);
+          formatter.Serialize(stream, this);
         } catch (System.Runtime.Serialization.SerializationException ex) {
           System.Windows.Forms.MessageBox.Show("Serialization problem occurred while writing library file: " + ex.Message);
           throw;
