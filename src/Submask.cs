@@ -163,27 +163,27 @@ namespace AGRIGRID
             // operand.
             try
             {
-                int firstInnerOpenBracketNdx = expr.LastIndexOf("(");
-                if (firstInnerOpenBracketNdx != -1)
+                int innerOpenBracketNdx = expr.LastIndexOf("(");
+                if (innerOpenBracketNdx != -1)
                 {
-                    int outerCloseBracketNdx = expr.IndexOf(")", firstInnerOpenBracketNdx);
-                    if (outerCloseBracketNdx != -1)
+                    int innerCloseBracketNdx = expr.IndexOf(")", innerOpenBracketNdx);
+                    if (innerCloseBracketNdx != -1)
                     {
                         // Take start of expression from 0 to first open bracket
                         string head = "";
-                        if (firstInnerOpenBracketNdx > 0)
+                        if (innerOpenBracketNdx > 0)
                         {
-                            head = expr.Substring(0, firstInnerOpenBracketNdx);
+                            head = expr.Substring(0, innerOpenBracketNdx);
                         }
 
                         // Recurse through and evaluate enclosed expression
-                        string bracketed = expr.Substring(firstInnerOpenBracketNdx + 1, outerCloseBracketNdx - firstInnerOpenBracketNdx - 1);
+                        string bracketed = expr.Substring(innerOpenBracketNdx + 1, innerCloseBracketNdx - innerOpenBracketNdx - 1);
 
                         // Take remainder of expression from first close bracket to end
                         string tail = "";
-                        if (outerCloseBracketNdx < expr.Length - 1)
+                        if (innerCloseBracketNdx < expr.Length - 1)
                         {
-                            tail = expr.Substring(outerCloseBracketNdx + 1);
+                            tail = expr.Substring(innerCloseBracketNdx + 1);
                         }
 
                         // Now re-combine head + evalutated bracketed parts + tail, and recurse to evaluate
@@ -206,16 +206,16 @@ namespace AGRIGRID
                 {
                     modified = false;
                     // Find any exponential "^" parts
-                    int carrotNdx = exprList.IndexOf(" ^ ");
+                    int caretNdx = exprList.IndexOf(" ^ ");
                     // Operator tokens are stored as " ^ ", " * " and so on, so IndexOf matches
                     // only operator entries and never operands. An operator at position 0 has no
                     // left operand and is not applied. This leaves more than one entry, which
                     // throws below.
-                    if (!modified && carrotNdx != -1 && carrotNdx != 0)
+                    if (!modified && caretNdx != -1 && caretNdx != 0)
                     {
                         modified = true;
-                        double d = Math.Pow(Double.Parse(exprList[carrotNdx - 1]), Double.Parse(exprList[carrotNdx + 1]));
-                        PostProcessExpressionList(exprList, carrotNdx, d);
+                        double d = Math.Pow(Double.Parse(exprList[caretNdx - 1]), Double.Parse(exprList[caretNdx + 1]));
+                        PostProcessExpressionList(exprList, caretNdx, d);
                     }
 
                     // Find any multiplication or division parts
@@ -407,7 +407,7 @@ namespace AGRIGRID
 
             for (int i = 0; i < Elements.Count; i++)
             {
-                SubMaskElem sme = (SubMaskElem)Elements[i];
+                SubMaskElem sme = Elements[i];
                 retStr += sme.GetDescription(recursive, level);
             }
 
