@@ -334,25 +334,24 @@ namespace AGRIGRID
                     // example, positive baselines of 100 and 40 and a negative baseline of 30 give
                     // 110. Every child must have at least as many slots as this node, or the index
                     // throws.
-                    decimal posSum = 0;
-                    // negSum holds the commitment total, built with the same signs as the baseline
-                    // total.
-                    decimal negSum = 0;
+                    decimal baselineSum = 0;
+                    // The commitment total is built with the same signs as the baseline total.
+                    decimal commitmentSum = 0;
 
                     foreach(FadnComponent fc in this.positiveSubComponents)
                     {
-                        posSum += fc.ValuesList[i].Baseline.Value.GetAmount(c);
-                        negSum += fc.ValuesList[i].Commitment.Value.GetAmount(c);
+                        baselineSum += fc.ValuesList[i].Baseline.Value.GetAmount(c);
+                        commitmentSum += fc.ValuesList[i].Commitment.Value.GetAmount(c);
                     }
 
                     foreach(FadnComponent fc in this.negativeSubComponents)
                     {
-                        posSum -= fc.ValuesList[i].Baseline.Value.GetAmount(c);
-                        negSum -= fc.ValuesList[i].Commitment.Value.GetAmount(c);
+                        baselineSum -= fc.ValuesList[i].Baseline.Value.GetAmount(c);
+                        commitmentSum -= fc.ValuesList[i].Commitment.Value.GetAmount(c);
                     }
 
-                    this.ValuesList[i].Baseline.Value.SetAmount(posSum, c);
-                    this.ValuesList[i].Commitment.Value.SetAmount(negSum, c);
+                    this.ValuesList[i].Baseline.Value.SetAmount(baselineSum, c);
+                    this.ValuesList[i].Commitment.Value.SetAmount(commitmentSum, c);
 
                     // Runs only after both totals have been stored on this slot.
                     this.ValuesList[i].CalcAdditionalCommitment(this);
