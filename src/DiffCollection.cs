@@ -19,7 +19,7 @@ public class DiffCollection : ISubject
 
   /** 
    * An n-dimensional tree (See MyTreeNode) where each level of the tree represents
-   * the categories of the differentiation. It is primarily used here to give GRIDTableForm
+   * the categories of the differentiation. It is primarily used here to give GridTableForm
    * a quick and organized way to look up different combinations of categories. 
    */
   private MyTreeNode<bool> diffComboTree = new MyTreeNode<bool>(false, 2, null);
@@ -66,8 +66,7 @@ public class DiffCollection : ISubject
   private int GetIndex(DiffSelectMode mode) {
     // Relies on DiffSelectMode values being 0 and 1, the order the constructor builds the lists
     // in. Giving a member an explicit value would break this lookup.
-    int index = (int)mode;
-    return index;
+    return (int)mode;
   }
 
   /**

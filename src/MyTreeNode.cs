@@ -376,8 +376,7 @@ namespace AGRIGRID
         public bool AllNodesInPathMatch(bool includeRoot, T dataToMatch, int dataIndex)
         {
             List<MyTreeNode<T>> theList = new List<MyTreeNode<T>>();
-            bool allMatch = AllNodesInPathMatch(theList, includeRoot, dataToMatch, dataIndex);
-            return allMatch;
+            return AllNodesInPathMatch(theList, includeRoot, dataToMatch, dataIndex);
         }
         private bool AllNodesInPathMatch(List<MyTreeNode<T>> theList, bool includeRoot, T dataToMatch, int dataIndex)
         {         

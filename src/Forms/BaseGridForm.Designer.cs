@@ -5,7 +5,7 @@ using System.Windows.Forms;
 /**********************************
  * Part of form that is common among the 3 grid input forms,
  * and other commonalities,
- * such as saving grid filesa
+ * such as saving grid files
  * * *******************************/
 
 namespace AGRIGRID.Forms

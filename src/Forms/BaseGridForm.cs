@@ -6,7 +6,7 @@ using System.Drawing;
 /**********************************
  * Part of form that is common among the 3 grid input forms,
  * and other commonalities,
- * such as saving grid filesa
+ * such as saving grid files
  * * *******************************/
 
 namespace AGRIGRID.Forms
@@ -64,7 +64,6 @@ namespace AGRIGRID.Forms
         {
             try
             {
-                string name = System.IO.Path.GetFileName(Properties.Settings.Default.gridPath);
                 // A path ending in a directory separator has an empty file name, so it also falls
                 // back to the save-as dialog instead of writing.
                 if (Properties.Settings.Default.gridPath == null || Properties.Settings.Default.gridPath == ""
@@ -158,8 +157,7 @@ namespace AGRIGRID.Forms
         /// <returns></returns>
         protected DataGridViewTextBoxCell CreateDGVTextCell(DataGridViewRow row, string val, bool readOnly)
         {
-            DataGridViewTextBoxCell cell = CreateDGVTextCell(row, val, readOnly, null);
-            return cell;
+            return CreateDGVTextCell(row, val, readOnly, null);
         }
 
         /// <summary>

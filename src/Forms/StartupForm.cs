@@ -41,8 +41,7 @@ namespace AGRIGRID.Forms {
         if (!Properties.Settings.Default.firstRun) {
           if (System.IO.File.Exists(Properties.Settings.Default.libraryPath)) {
             try {
-              Library library = Library.OpenFile(Properties.Settings.Default.libraryPath, true);
-              Properties.Settings.Default.currentLibrary = library;
+              Properties.Settings.Default.currentLibrary = Library.OpenFile(Properties.Settings.Default.libraryPath, true);
             } catch (Exception e) {
               errors.Add("Unable to load last known library file. " + e.Message);
             }
@@ -71,8 +70,7 @@ namespace AGRIGRID.Forms {
         if (Properties.Settings.Default.firstRun &&
             Properties.Settings.Default.currentLibrary == null) {
           if (MessageBox.Show("It looks like this is the first time that you have run AGRIGRID. You must create a library before you can create grids. Do you want to create a library now?", "Create library now?", MessageBoxButtons.YesNo) == DialogResult.Yes) {
-            Library newLib = new Library();
-            Properties.Settings.Default.currentLibrary = newLib;
+            Properties.Settings.Default.currentLibrary = new Library();
             Forms.LibraryManagementForm manageForm = new LibraryManagementForm();
             manageForm.NewLibrary();
           } else {
@@ -134,8 +132,7 @@ namespace AGRIGRID.Forms {
 
         if (openDialog.ShowDialog() == DialogResult.OK) {
           Properties.Settings.Default.gridPath = openDialog.FileName;
-          Grid appProfile = Grid.OpenFile(openDialog.FileName);
-          Properties.Settings.Default.currentGrid = appProfile;
+          Properties.Settings.Default.currentGrid = Grid.OpenFile(openDialog.FileName);
           try {
             Forms.GridForm gridForm = new GridForm();
             if (gridForm.DialogResult != DialogResult.Abort) {

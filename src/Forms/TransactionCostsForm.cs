@@ -281,8 +281,7 @@ namespace AGRIGRID.Forms
                 // selected. The init flag keeps that from being treated as a user change.
                 tcModeCombo.DataSource = Enum.GetValues(typeof (PaymentCalculation.TransCostMode));
                 tcModeCombo.SelectedItem = Settings.Default.currentCalculation.TCMode;
-                var tclist = Settings.Default.currentCalculation.TransCosts;
-                UpdateTCList(tclist);
+                UpdateTCList(Settings.Default.currentCalculation.TransCosts);
 
                 init = false;
             }
@@ -493,7 +492,6 @@ namespace AGRIGRID.Forms
                 // Disabled and hidden while the limit form runs. An Ignore result is passed up to
                 // this form's caller and closes it; any other result returns the user here.
                 Enabled = false;
-                PaymentCalculation pc = Settings.Default.currentCalculation;
 
                 Hide();
                 RDLimitForm rdf = new RDLimitForm();
