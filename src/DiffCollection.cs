@@ -81,9 +81,9 @@ public class DiffCollection : ISubject
    */
   public int GetNumberOfSelectedElements(DiffSelectMode mode, int catIndex) {
     int totalSelected = 0;
-    DiffSelection diffCategory = diffSelectList[GetIndex(mode)][catIndex];
+    DiffSelection selection = diffSelectList[GetIndex(mode)][catIndex];
 
-    for (int i = 0; i < diffCategory.ElemIndexes.Count; i++) {
+    for (int i = 0; i < selection.ElemIndexes.Count; i++) {
       if (GetSelection(mode, catIndex, i)) {
         totalSelected++;
       }
